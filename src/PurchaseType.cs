@@ -1,0 +1,8 @@
+/// <summary>What an interrupted purchase was for.</summary>
+public enum PurchaseType
+{
+    Pig,
+    Video,
+    Activity,
+    FirstBuy,
+}

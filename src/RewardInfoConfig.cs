@@ -1,0 +1,4 @@
+/// <summary>The reward table; DBManager only makes it.</summary>
+public class RewardInfoConfig
+{
+}
