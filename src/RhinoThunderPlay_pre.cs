@@ -345,7 +345,7 @@ public class RhinoThunderPlay_pre : ViewBase, EventHandler {
         // Each clip is loaded only if the resource pack has it; a missing clip leaves the field
         // null.
         if (m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(m_myMission.name, "ThunderBonusIconAudio") != null) {
-            m_ThunderBonusIconAudio = m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(m_myMission.name, "BonusIconAudio");
+            m_ThunderBonusIconAudio = m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(m_myMission.name, "ThunderBonusIconAudio");
         } 
         
         if (m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(m_myMission.name, "HasThunderJackpotAudio") != null) {
