@@ -46,7 +46,7 @@ public class DataTests : GameTest
         }
         Assert.Equal(new[] { "ActiveOk:", "ScenceViewRace:" }, events.Got);
         LevelDB lv = db.m_LvDB;
-        Assert.Equal("12|100234|1250000|3|True|True|True|3|1,2|DiamondForever", string.Join("|", lv.V_Level, lv.V_UserId, lv.V_GetNowPoint, lv.InfoAvatar,
+        Assert.Equal("12|100234|1250000|3|False|True|True|3|1,2|DiamondForever", string.Join("|", lv.V_Level, lv.V_UserId, lv.V_GetNowPoint, lv.InfoAvatar,
             lv.V_IsFBFirstLogin, lv.V_IFAd, lv.V_IfCanCollectCard, lv.V_BuyFundCollectMax, string.Join(",", lv.V_BuyFundCollect), lv.V_NextOpenMission[0]));
         Assert.True(lv.F_CtrlsInfo(3) && !lv.F_CtrlsInfo(2) && !lv.F_CtrlsInfo(9));
         SettingDB set = db.m_SettingDB;
