@@ -62,7 +62,7 @@ public class BonusTests : GameTest
         Seconds(2);
         Assert.True(wheel.AllBonusObj.activeSelf && !wheel.JackpotBonusObj.activeSelf);
 
-        wheel.SendMessage("OnClickClose");
+        wheel.gameObject.SendMessage("OnClickClose");
         Assert.Equal(new[] { "OnlyAddCoinAdmin:5000:true" }, pay.Got);
         Assert.Null(Ctrl.m_DBMgr.m_slotsDB.V_NowMission.SurfCashTurntableAll);
         Assert.False(Ctrl.m_AlertMgr.F_IsHasAlert());
@@ -107,7 +107,7 @@ public class BonusTests : GameTest
         UILabel amount = shownOn == "TimeBarI" ? bar.TimeBarI : bar.TimeBarI2;
         Assert.Equal("$" + c.ToString("n0") + "|$2,000|$5,000|TimeBarBonus", bar.TimeBarC.text + "|" + (amount.enabled ? amount.text : "") + "|" + bar.TimeBarT.text + "|" + bar.MainBG.spriteName);
 
-        bar.SendMessage("OnClickClose");
+        bar.gameObject.SendMessage("OnClickClose");
         Assert.False(bar.main.activeSelf);
         Assert.Equal(new[] { "TimeBar:0", "OnlyAddCoinAdmin:5000:true", "TimeBar:2" }, events.Got);
         Seconds(2.9f);

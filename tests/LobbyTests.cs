@@ -33,19 +33,19 @@ public class LobbyTests : GameTest
         Assert.Contains(Logs, l => l.Contains("购买未完成"));
         Assert.Equal("EndHasBonus:0", OpenAlert());
 
-        lobby.SendMessage("OnClickGetMoreGold");
+        lobby.gameObject.SendMessage("OnClickGetMoreGold");
         Assert.Equal(1252000, db.m_LvDB.V_GetNowPoint);
         Input.PressKey(KeyCode.Escape);
         Seconds(0.1f);
         Assert.Equal("CardInfo:1", OpenAlert());
-        foreach (string click in new[] { "OnClickAbout", "OnClickRank", "OnClickOpenVip" }) lobby.SendMessage(click);
+        foreach (string click in new[] { "OnClickAbout", "OnClickRank", "OnClickOpenVip" }) lobby.gameObject.SendMessage(click);
         while (OpenAlert() != null && !OpenAlert().StartsWith("ContactUs")) CloseAlert();
         Assert.Equal(new[] { "ContactUs:", "Top100:", "VipShowInfo:" }, CloseAll().Take(3));
         Input.PressKey(KeyCode.Escape);
         Seconds(0.1f);
         Assert.Equal("QuitConfirm:", OpenAlert());
 
-        lobby.SendMessage("OnClickQuit");
+        lobby.gameObject.SendMessage("OnClickQuit");
         Seconds(3);
         Assert.Equal("Quit", db.V_GetWantScenceName);
         Assert.Null(GameObject.Find("ScenceView"));
@@ -83,7 +83,7 @@ public class LobbyTests : GameTest
         }
         File.SetLastWriteTime(old, DateTime.Now.AddDays(-20));
         ScenceView lobby = EnterLobby();
-        lobby.SendMessage("OnClickGetMoreGold");
+        lobby.gameObject.SendMessage("OnClickGetMoreGold");
         Seconds(5);
         Assert.False(File.Exists(old));
         Assert.True(File.Exists(recent));

@@ -4,12 +4,11 @@ using UnityEngine;
 
 namespace Facebook
 {
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET }
 
     public class FBResult
     {
         public string Error;
-        public string Text = string.Empty;
         public Texture2D Texture;
     }
 

@@ -1,7 +1,6 @@
 // Stand-in for the UnityEngine object model (Object, GameObject, Component, Behaviour, MonoBehaviour,
 // Transform). Not the engine: a plain replacement with only what the game's scripts call.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,7 +9,6 @@ namespace UnityEngine
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 
     public class Object
     {
@@ -29,12 +27,7 @@ namespace UnityEngine
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name; }
 
-        public static Object Instantiate(Object original)
-        {
-            if (original is Component c) return Engine.Clone(c.gameObject).GetComponent(c.GetType());
-            return original is GameObject g ? Engine.Clone(g) : original;
-        }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original); }
         public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
         public static void DontDestroyOnLoad(Object obj)
         {
@@ -85,7 +78,6 @@ namespace UnityEngine
             return c;
         }
         public T GetComponent<T>() { return m_Components.OfType<T>().FirstOrDefault(); }
-        public Component GetComponent(Type type) { return m_Components.FirstOrDefault(type.IsInstanceOfType); }
         public T[] GetComponents<T>() { return m_Components.OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>()
         {
@@ -130,13 +122,7 @@ namespace UnityEngine
         public Transform transform { get { return m_GameObject.transform; } }
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_GameObject.SendMessage(methodName, value, options);
-        }
     }
 
     public class Behaviour : Component
@@ -160,16 +146,14 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Engine.s_Invokes.Add(new Engine.Pending(this, methodName, Time.time + time)); }
         public void CancelInvoke(string methodName) { Engine.s_Invokes.RemoveAll(p => p.Target == this && p.Method == methodName); }
-        public void CancelInvoke() { Engine.s_Invokes.RemoveAll(p => p.Target == this); }
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in Engine.s_Coroutines.Where(c => c.m_Owner == this)) c.m_Done = true;
         }
-        public static void print(object message) { Debug.Log(message); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
@@ -180,10 +164,8 @@ namespace UnityEngine
         public Transform parent { get { return m_Parent; } set { SetParent(value); } }
         public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
         public int childCount { get { return m_Children.Count; } }
-        public Transform GetChild(int index) { return m_Children[index]; }
-        public IEnumerator GetEnumerator() { return m_Children.ToList().GetEnumerator(); }
 
-        public void SetParent(Transform newParent, bool worldPositionStays = true)
+        public void SetParent(Transform newParent)
         {
             SetParentQuiet(newParent);
             Engine.Wake(gameObject);
@@ -206,6 +188,5 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform Find(string path) { return FindChild(path); }
     }
 }

@@ -10,8 +10,8 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
-    public enum KeyCode { None, Escape, Home, Space, Return }
+    public enum RuntimePlatform { LinuxPlayer, Android }
+    public enum KeyCode { Escape, Home }
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Application
@@ -87,7 +87,6 @@ namespace UnityEngine
         static System.Random s_Rng = new System.Random();
         public static void InitState(int seed) { s_Rng = new System.Random(seed); }
         public static float Range(float min, float max) { return min + (float)s_Rng.NextDouble() * (max - min); }
-        public static int Range(int min, int max) { return s_Rng.Next(min, max); }
     }
 
     public struct Vector3
@@ -140,7 +139,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Prefs[key] = value.ToString(); }
         public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
         public static void DeleteKey(string key) { Prefs.Remove(key); }
-        public static void DeleteAll() { Prefs.Clear(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Prefs)); }
     }
 
@@ -217,7 +215,6 @@ namespace UnityEngine
             return asset;
         }
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-        public void Unload(bool unloadAllLoadedObjects) { m_Names.Clear(); }
     }
 
     public sealed class WaitForSeconds
@@ -245,11 +242,9 @@ namespace UnityEngine
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
         readonly Task<Tuple<string, byte[]>> m_Task;
-        public readonly string url;
 
         public WWW(string url, WWWForm form = null)
         {
-            this.url = url;
             m_Task = Task.Run(async () =>
             {
                 try
