@@ -1,6 +1,7 @@
 // Stand-in for the UnityEngine object model (Object, GameObject, Component, Behaviour, MonoBehaviour,
 // Transform). Not the engine: a plain replacement with only what the game's scripts call.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
