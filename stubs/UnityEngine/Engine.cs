@@ -70,6 +70,7 @@ namespace UnityEngine
             Input.s_Pressed.Clear();
             foreach (MonoBehaviour b in Running().Where(b => !b.m_Started).ToList())
             {
+                if (b.m_Destroyed) continue;
                 b.m_Started = true;
                 Call(b, "Start", null);
             }
