@@ -21,13 +21,8 @@ namespace NetManager
         public string ServerUrl = "http://127.0.0.1/";
         public List<Request> ListQueue = new List<Request>();
         private Request m_Posting;
-        private bool m_IfDisconnect;
 
-        public bool V_IfDisconnect
-        {
-            get { return m_IfDisconnect; }
-            set { m_IfDisconnect = value; }
-        }
+        public bool V_IfDisconnect { get; set; }
 
         // IfCheckMission: the lobby's first sync; its reply marks the mission check as done.
         public void F_PostInfoGetResult(string action, Hashtable ht, RequestCallbackStringTable callBack, bool IfCheckMission)
