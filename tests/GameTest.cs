@@ -56,6 +56,12 @@ public abstract class GameTest : IDisposable
         return Engine.ActiveObjects().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
     }
 
+    /// <summary>The root's AudioSource that is playing the named clip, or null.</summary>
+    protected static AudioSource Playing(string clip)
+    {
+        return GameObject.Find("ControlManager").GetComponents<AudioSource>().FirstOrDefault(s => s.isPlaying && s.clip.name == clip);
+    }
+
     protected EventRecorder Listen(params EM_GAMEEVENT[] events)
     {
         var recorder = new EventRecorder();

@@ -39,7 +39,7 @@ public class LobbyStripTests : GameTest
         Assert.Equal(780f, X("SpaceForNothing2"));
         Seconds(1.1f);
         Assert.Equal(new[] { "ChangeSound:0", "ChangeSound:1" }, sound.Got);
-        Assert.NotNull(GameObject.Find("ControlManager").GetComponents<AudioSource>().FirstOrDefault(s => s.isPlaying && s.clip.name == "VipBgm"));
+        Assert.NotNull(Playing("VipBgm"));
 
         tabs.SendMessage("ClickHighLimit");
         Seconds(1.5f);
@@ -67,9 +67,9 @@ public class LobbyStripTests : GameTest
         GameObject.Find("SelScence").GetComponent<UIDraggablePanel>().onDragFinished();
         Seconds(0.15f);
         Assert.Equal(0.4f, Ctrl.m_PhoneHelper.MissionBoxSliderValue);
-        Assert.NotNull(GameObject.Find("ControlManager").GetComponents<AudioSource>().FirstOrDefault(s => s.isPlaying && s.clip.name == "DragBgm"));
+        Assert.NotNull(Playing("DragBgm"));
         Seconds(5);
-        Assert.NotNull(GameObject.Find("NewHand/Main") ?? GameObject.Find("Main"));
+        Assert.NotNull(GameObject.Find("Main"));
     }
 
     [Fact]

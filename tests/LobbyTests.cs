@@ -8,11 +8,6 @@ using Xunit;
 
 public class LobbyTests : GameTest
 {
-    static AudioSource Playing(string clip)
-    {
-        return GameObject.Find("ControlManager").GetComponents<AudioSource>().FirstOrDefault(s => s.isPlaying && s.clip.name == clip);
-    }
-
     [Fact]
     public void StartSyncsWithTheServerAndTheClicksAndEscapeDoTheirWork()
     {

@@ -51,7 +51,7 @@ public class RhinoThunderTests : GameTest
         mission.RhinoThunderData = new[] { "", "1", "0", "50000" };
         Ctrl.m_EventMgr.SendEvent(EM_GAMEEVENT.HasRhinoThunderPlay);
         Assert.Equal("icon_22_Anim", rhino.RhinoThunderIconAtlas.spriteMaterial.mainTexture.name);
-        Assert.NotNull(GameObject.Find("ControlManager").GetComponents<AudioSource>().FirstOrDefault(s => s.isPlaying && s.clip.name == "ThunderBonusIconAudio"));
+        Assert.NotNull(Playing("ThunderBonusIconAudio"));
         Assert.NotNull(GameObject.Find("ThunderEff(Clone)"));
         Seconds(2.05f);
         Assert.Null(GameObject.Find("ThunderIcon(Clone)"));
