@@ -75,6 +75,7 @@ public class AlertManager : ViewBase, EventHandler {
     {
         FindUIRootGameObj();
         m_IsShowAlert = false;
+        m_IsLevelUpOrRace = false;
         m_ShowAlertList.Clear();
         HasWaitAlert = false;
         m_ControlMgr.m_WebHelper.ListQueue.Clear();
@@ -365,9 +366,8 @@ public class AlertManager : ViewBase, EventHandler {
             if (m_ShowAlertList[0].AlertObj != null)
             {
                 m_alertView = GameObject.Instantiate(m_ShowAlertList[0].AlertObj) as GameObject;
-                // The cast throws if the view does not implement AlertHandler; the null check only
-                // covers a missing ViewBase.
-                AlertHandler ModuleHandler = (AlertHandler)(m_alertView.GetComponent<ViewBase>());
+                // A view without AlertHandler (or without ViewBase) gives null.
+                AlertHandler ModuleHandler = m_alertView.GetComponent<ViewBase>() as AlertHandler;
                 if (ModuleHandler != null)
                 {
                     if (!m_ShowAlertList[0].IfBackGround)
@@ -385,7 +385,7 @@ public class AlertManager : ViewBase, EventHandler {
                     m_alertView.transform.localPosition = new Vector3(0, 0, -1);
                     m_alertView.transform.localScale = new Vector3(1, 1, 1);
                     m_alertView.SetActive(true);
-                    // When setup fails, the flag stays false and the entry stays in front, so
+                    // When setup throws, the flag stays false and the entry stays in front, so
                     // Update tries again every frame.
                     m_IsShowAlert = true;
                   
@@ -393,6 +393,10 @@ public class AlertManager : ViewBase, EventHandler {
                 else
                 {
                     Debug.LogError("弹出框创建了对象，但是无法拿到调用接口");
+                    // The view is dropped with its entry, so the queue goes on to the next alert.
+                    GameObject.Destroy(m_alertView);
+                    m_alertView = null;
+                    m_ShowAlertList.RemoveAt(0);
                 }
 
             }

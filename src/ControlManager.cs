@@ -186,7 +186,7 @@ public class ControlManager : MonoBehaviour
         {
             // m_AdTimeGo is not reset here; the next start request resets it.
             m_IfStartAd = false;
-            m_EventMgr.SendEvent(EM_GAMEEVENT.MoneyNotEnoughAd, "7");
+            m_EventMgr.SendEvent(EM_GAMEEVENT.MoneyNotEnoughAd, m_IfAdFirst ? "7" : "2");
             //播放广告不成功
         }
     }

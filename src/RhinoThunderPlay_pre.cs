@@ -288,9 +288,9 @@ public class RhinoThunderPlay_pre : ViewBase, EventHandler {
     //四个累加器不断的向上取值
     private void Update()
     {
-        // Snaps to the target once the remaining gap is under 1/1000 of a second's step, which
-        // also stops float error from overshooting past the pool value.
-        if (MiniBonus - MiniBonusGo < MiniSpeed / 1000)
+        // Snaps to the target once the remaining gap is under one frame's step, which also
+        // stops the last step and float error from overshooting past the pool value.
+        if (MiniBonus - MiniBonusGo < MiniSpeed * Time.deltaTime)
         {
             MiniBonusGo = MiniBonus;
         }
@@ -299,7 +299,7 @@ public class RhinoThunderPlay_pre : ViewBase, EventHandler {
             MiniBonusGo += MiniSpeed * Time.deltaTime;
         }
 
-        if (MinorBonus - MinorBonusGo < MinorSpeed / 1000)
+        if (MinorBonus - MinorBonusGo < MinorSpeed * Time.deltaTime)
         {
             MinorBonusGo = MinorBonus;
         }
@@ -308,7 +308,7 @@ public class RhinoThunderPlay_pre : ViewBase, EventHandler {
             MinorBonusGo += MinorSpeed * Time.deltaTime;
         }
 
-        if (MajorBonus - MajorBonusGo < MajorSpeed / 1000)
+        if (MajorBonus - MajorBonusGo < MajorSpeed * Time.deltaTime)
         {
             MajorBonusGo = MajorBonus;
         }
@@ -317,7 +317,7 @@ public class RhinoThunderPlay_pre : ViewBase, EventHandler {
             MajorBonusGo += MajorSpeed * Time.deltaTime;
         }
 
-        if (GrandBonus - GrandBonusGo < GrandSpeed / 1000)
+        if (GrandBonus - GrandBonusGo < GrandSpeed * Time.deltaTime)
         {
             GrandBonusGo = GrandBonus;
         }

@@ -444,6 +444,7 @@ public class ScenceView : ViewBase, EventHandler
                         // The 50-second fallback is cancelled here so it cannot hide the
                         // background of a later sync.
                         CancelInvoke("CheckMisInfoOver");
+                        CheckMisInfoOverStart = true;
                         m_ControlMgr.m_ResHelper.IconDownLoadStart = false;
                         CheckMisInfoBg.SetActive(false);
                         CheckNeedToClean();

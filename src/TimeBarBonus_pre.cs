@@ -79,6 +79,7 @@ public class TimeBarBonus_pre : ViewBase,AlertHandler, EventHandler
 
     void OnClickClose()
     {
+		if(m_IfDelay5) return;
 		m_IfDelay5 = true;
 		// The panel hides at once, and the alert itself closes after the delay in Update.
 		main.SetActive(false);

@@ -27,7 +27,8 @@ public class AdTests : GameTest
         Ctrl.StartAd();
         VideoAds.OfferReady = false;
         Ctrl.StartAd();
-        Assert.Equal(new[] { "1", "8", "1", "40", "6", "1", "4", "7" }, ads.Got.ConvertAll(s => s.Split(':')[1]));
+        Ctrl.StartAdFirst(true);
+        Assert.Equal(new[] { "1", "8", "1", "40", "6", "1", "4", "2", "7" }, ads.Got.ConvertAll(s => s.Split(':')[1]));
     }
 
     [Fact]

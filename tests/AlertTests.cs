@@ -7,6 +7,7 @@ public class AlertCallback : MonoBehaviour
     public readonly List<string> Got = new List<string>();
     void Closed(EM_AlertRetVal val) { Got.Add("Closed:" + val); }
     void Merged(EM_AlertRetVal val) { Got.Add("Merged:" + val); }
+    void ToTest() { Got.Add("ToTest"); Application.LoadLevel("test"); }
 }
 
 public class AlertTests : GameTest
@@ -63,15 +64,22 @@ public class AlertTests : GameTest
         Assert.False(Ctrl.m_AlertMgr.F_ShowAlert(EM_AlertStyle.Top100, string.Empty));
         Assert.Contains(Logs, l => l.StartsWith("Error") && l.Contains("Top100"));
 
-        Ctrl.m_AlertMgr.F_ShowAlert(EM_AlertStyle.CardInfo, "1");
+        AlertCallback caller = new GameObject("Caller").AddComponent<AlertCallback>();
+        UnityEngine.Object.DontDestroyOnLoad(caller.gameObject);
+        Assert.True(Ctrl.m_AlertMgr.F_ShowAlert(Engine.Prefab("NoHandler"), string.Empty));
+        Ctrl.m_AlertMgr.F_ShowAlert(EM_AlertStyle.CardInfo, "1", caller.gameObject);
         Ctrl.m_AlertMgr.F_ShowAlert(EM_AlertStyle.FundInfo, "1");
         Seconds(0.1f);
-        Application.LoadLevel("test");
+        Assert.Null(GameObject.Find("NoHandler(Clone)"));
+        Assert.Equal("CardInfo:1", OpenAlert());
+        Ctrl.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo, "ToTest");
         Seconds(0.2f);
         Assert.Null(OpenAlert());
         Assert.False(Ctrl.m_AlertMgr.F_IsHasAlert());
-        Ctrl.m_AlertMgr.F_ShowAlert(EM_AlertStyle.QuitConfirm, string.Empty);
+        Ctrl.m_AlertMgr.F_ShowAlert(EM_AlertStyle.QuitConfirm, string.Empty, caller.gameObject);
         Seconds(0.1f);
         Assert.Equal("QuitConfirm:", OpenAlert());
+        Ctrl.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo, "ToTest");
+        Assert.Equal(new[] { "ToTest", "ToTest" }, caller.Got);
     }
 }

@@ -108,6 +108,7 @@ public class BonusTests : GameTest
         Assert.Equal("$" + c.ToString("n0") + "|$2,000|$5,000|TimeBarBonus", bar.TimeBarC.text + "|" + (amount.enabled ? amount.text : "") + "|" + bar.TimeBarT.text + "|" + bar.MainBG.spriteName);
 
         bar.gameObject.SendMessage("OnClickClose");
+        Ctrl.m_EventMgr.SendEvent(EM_GAMEEVENT.EscCloseAlert);
         Assert.False(bar.main.activeSelf);
         Assert.Equal(new[] { "TimeBar:0", "OnlyAddCoinAdmin:5000:true", "TimeBar:2" }, events.Got);
         Seconds(2.9f);

@@ -83,10 +83,13 @@ public class LobbyTests : GameTest
         Assert.False(File.Exists(old));
         Assert.True(File.Exists(recent));
         Assert.Equal(1252000, Ctrl.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Ctrl.m_ResHelper.ListQueue.Add("stalled.png");
         Seconds(110);
         Assert.Equal(1252000, Ctrl.m_DBMgr.m_LvDB.V_GetNowPoint);
         Seconds(5);
         Assert.Equal(1250000, Ctrl.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.True(lobby.CheckMisInfoBg.activeSelf);
+        Seconds(50);
         Assert.False(lobby.CheckMisInfoBg.activeSelf);
         Assert.Equal(DateTime.Now.Date, Convert.ToDateTime(PlayerPrefs.GetString("CleanOldRes")).Date);
     }
