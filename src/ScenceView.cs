@@ -38,14 +38,14 @@ public class ScenceView : ViewBase, EventHandler
 
     public float m_PassTime;//每次下载的间隔
     bool CleanOldRes;
-    float m_PassTime2;//每次删除的间隔
+    float m_CleanPassTime;//每次删除的间隔
     private string m_BigBg = "big_bg";
     private string m_BigBgSnow = "big_bg_snow";
     private string m_BigBgNewYear = "big_bg_newyear";
     private string m_BigBgLove = "big_bg_Love";
 
     private float m_ReUpdate = 120;
-    private float m_ReUpdate2 = 5;
+    private float m_CleanDelay = 5;
 
     private bool m_ifCheckFirstBuy = true;
     private bool m_IfCheck;
@@ -251,16 +251,16 @@ public class ScenceView : ViewBase, EventHandler
 
         m_ControlMgr.m_DBMgr.m_MissionDB.F_GetMissionDownload(m_ControlMgr.m_DBMgr.m_LvDB.V_Level);
 
-        if (((((m_ControlMgr.m_DBMgr.m_SettingDB.V_NewNoviceTips == 0) && (m_ControlMgr.m_DBMgr.m_SettingDB.V_NewIfNoviceTips_00 == 0)))))
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NewNoviceTips == 0 && m_ControlMgr.m_DBMgr.m_SettingDB.V_NewIfNoviceTips_00 == 0)
         {
             m_ControlMgr.m_DBMgr.m_SettingDB.V_NewIfNoviceTips_00 = 1;
         }
-        if (((((m_ControlMgr.m_DBMgr.m_SettingDB.V_NewNoviceTips == 0) && (m_ControlMgr.m_DBMgr.m_SettingDB.V_NewIfNoviceTips_7 == 0)))))
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NewNoviceTips == 0 && m_ControlMgr.m_DBMgr.m_SettingDB.V_NewIfNoviceTips_7 == 0)
         {
             m_ControlMgr.m_DBMgr.m_SettingDB.V_NewIfNoviceTips_7 = 1;
             m_ControlMgr.m_PhoneHelper.GetEventTrack("7_BackHome", "TutorialStepNew", "TutorialNew", 1);
         }
-        if ((m_ControlMgr.m_DBMgr.m_SettingDB.V_NewNoviceTips == 0))
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_NewNoviceTips == 0)
         {
             m_ControlMgr.m_DBMgr.m_SettingDB.SaveNewNoviceTipsInfo();
         }
@@ -503,11 +503,11 @@ public class ScenceView : ViewBase, EventHandler
         }
         if (CleanOldRes)
         {
-            m_PassTime2 += Time.deltaTime;
-            // File deletion waits m_ReUpdate2 seconds, which is 5, after the cleanup is flagged.
-            if (m_PassTime2 >= m_ReUpdate2)
+            m_CleanPassTime += Time.deltaTime;
+            // File deletion waits m_CleanDelay seconds, which is 5, after the cleanup is flagged.
+            if (m_CleanPassTime >= m_CleanDelay)
             {
-                m_PassTime2 = 0;
+                m_CleanPassTime = 0;
                 CleanOldRes = false;
                 m_ControlMgr.m_ResHelper.F_DeleteOldFile("active", 10);/*活动的文件夹*/
                 m_ControlMgr.m_ResHelper.F_DeleteOldFile("panel", 10);
@@ -1064,7 +1064,7 @@ public class ScenceView : ViewBase, EventHandler
     {
         numGoing++;
         waitAnim.SetActive(false);
-        CheckNeedShowOtherWin(); ;
+        CheckNeedShowOtherWin();
     }
     void CloseBagBonus()
     {
