@@ -9,9 +9,9 @@ public class TimeBarBonus_pre : ViewBase,AlertHandler, EventHandler
 	public UILabel TimeBarI2;
 	public UILabel TimeBarT;
 
-	bool m_IfDelay5;
-	float m_DelayGo5;
-	float m_DelayTime5 = 3f;
+	bool m_IfDelayClose;
+	float m_DelayCloseGo;
+	float m_DelayCloseTime = 3f;
 
 	void Start () {
 		safeUseDB();
@@ -27,11 +27,11 @@ public class TimeBarBonus_pre : ViewBase,AlertHandler, EventHandler
 
 
     void Update () {
-        if(m_IfDelay5){
-            m_DelayGo5 += Time.deltaTime;
-            // Closing waits m_DelayTime5 (3 seconds) before returning the alert result.
-            if(m_DelayGo5 > m_DelayTime5){
-                m_IfDelay5 = false;
+        if(m_IfDelayClose){
+            m_DelayCloseGo += Time.deltaTime;
+            // Closing waits m_DelayCloseTime (3 seconds) before returning the alert result.
+            if(m_DelayCloseGo > m_DelayCloseTime){
+                m_IfDelayClose = false;
 				UnregisterObjEvent(this);
 
 				// The total is zeroed only after OnClickClose has already sent it for payment.
@@ -79,8 +79,8 @@ public class TimeBarBonus_pre : ViewBase,AlertHandler, EventHandler
 
     void OnClickClose()
     {
-		if(m_IfDelay5) return;
-		m_IfDelay5 = true;
+		if(m_IfDelayClose) return;
+		m_IfDelayClose = true;
 		// The panel hides at once, and the alert itself closes after the delay in Update.
 		main.SetActive(false);
 		m_ControlMgr.m_AlertMgr.F_SetAlertBackAlpha(0);
