@@ -82,7 +82,7 @@ public class AlertManager : ViewBase, EventHandler {
     }
     private void FindUIRootGameObj()
     {
-        m_ScenceRoot = GameObject.Find("Camera") as GameObject;
+        m_ScenceRoot = GameObject.Find("Camera");
         if (m_ScenceRoot)
         {
             CreatCamera();
@@ -119,7 +119,7 @@ public class AlertManager : ViewBase, EventHandler {
         // The enum name doubles as the Resources path "AllAlert/<name>", so names must match the
         // prefab file names.
         string[] names = System.Enum.GetNames(typeof(EM_AlertStyle));
-        string aa = names[(int)style];
+        string styleName = names[(int)style];
         //结束界面，购买完成
         if (ShopPayEndPre != null)
         {
@@ -134,9 +134,9 @@ public class AlertManager : ViewBase, EventHandler {
         {
             if (Alert_OftenUse[(int)style] == null)
             {
-                if (Resources.Load("AllAlert/" + aa))
+                if (Resources.Load("AllAlert/" + styleName))
                 {
-                    GameObject _root = Instantiate(Resources.Load("AllAlert/" + aa)) as GameObject;
+                    GameObject _root = Instantiate(Resources.Load("AllAlert/" + styleName)) as GameObject;
                     _root.transform.SetParent(m_AlertCamera.transform);
                     _root.transform.localPosition = new Vector3(0, 0, -50);
                     _root.transform.localScale = Vector3.one;
@@ -152,11 +152,11 @@ public class AlertManager : ViewBase, EventHandler {
         {
             if (Alert_OftenUse[(int)style] == null)
             {
-                if (Resources.Load("AllAlert/" + aa))
+                if (Resources.Load("AllAlert/" + styleName))
                 {
                     // Prefabs loaded on demand are cached here. The second overload clears the
                     // cache slot again for every style except EndHasBonus.
-                    Alert_OftenUse[(int)style] = Resources.Load("AllAlert/" + aa) as GameObject;
+                    Alert_OftenUse[(int)style] = Resources.Load("AllAlert/" + styleName) as GameObject;
                 }
             }
             if (Alert_OftenUse[(int)style])

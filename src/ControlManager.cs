@@ -67,7 +67,7 @@ public class ControlManager : MonoBehaviour
     }
     //初始化amazon下的gamecircle
     void GetAmazonGameCircle(){
-    	GameObject AmazonGameCircleObj=(GameObject)Instantiate(AmazonGameCircleManager);
+    	Instantiate(AmazonGameCircleManager);
     }
     /// <summary>
     /// Ad timeout watch. On the Google platform nothing is counted, so a pending request there
