@@ -75,13 +75,13 @@ public class SelScenceMgr : ViewBase, EventHandler
             // box position. At 1000 units away, scale = 1 - 1000/4000 = 0.75, so y = 0.75 * 0.75 ≈
             // 0.56.
             float scale = Mathf.Abs(Pos.x + transform.localPosition.x);
-            // Negated, so alpha = 1 + distance/6000. At 1000 units the x stretch is about 1.17,
+            // Negated, so xStretch = 1 + distance/6000. At 1000 units the x stretch is about 1.17,
             // which widens boxes further from the centre.
-            float alpha = Mathf.Abs(Pos.x + transform.localPosition.x) * -1;
+            float xStretch = Mathf.Abs(Pos.x + transform.localPosition.x) * -1;
             scale = 1f - scale / 4000f;
-            alpha = 1f - alpha / 6000f;
+            xStretch = 1f - xStretch / 6000f;
             Vector3 ScaleVector3 = new Vector3(0.75f, 0.75f, 1f) * scale;
-            ScaleVector3.x *= alpha;
+            ScaleVector3.x *= xStretch;
             // Boxes at y ≤ 0.5 are far off-centre; they stop updating once canHideIcon allows it,
             // which begins 3 s after init.
             if (ScaleVector3.y <= 0.5f)
@@ -240,12 +240,12 @@ public class SelScenceMgr : ViewBase, EventHandler
     private void CreateActivityWindow(int ActivityAfterId)
     {
         GameObject Obj = GameObject.Instantiate(ActivityWindowsObj) as GameObject;
-        ActivityWindow_pre m_ActivitywindowPre = Obj.GetComponent<ActivityWindow_pre>();
+        ActivityWindow_pre ActivityWindow = Obj.GetComponent<ActivityWindow_pre>();
         Obj.transform.parent = ChildRoot;
-        if (m_ActivitywindowPre != null)
+        if (ActivityWindow != null)
         {
-            m_ActivitywindowPre.InitWindows(ActivityAfterId);
-            m_ActivityWindowList.Add(m_ActivitywindowPre);
+            ActivityWindow.InitWindows(ActivityAfterId);
+            m_ActivityWindowList.Add(ActivityWindow);
         }
         else
         {
@@ -255,12 +255,12 @@ public class SelScenceMgr : ViewBase, EventHandler
     }
     private void CreateMissionJiange(int Id)
     {
-        GameObject Obj2 = GameObject.Instantiate(MissionJiangeObj) as GameObject;
-        Obj2.transform.parent = ChildRoot;
+        GameObject Obj = GameObject.Instantiate(MissionJiangeObj) as GameObject;
+        Obj.transform.parent = ChildRoot;
         // Each divider is placed 80 units to the right of the x position stored in the DB.
-        Obj2.transform.localPosition = new Vector3(m_ControlMgr.m_DBMgr.m_MissionDB.MissionJiange[Id] + 80f, 0, 0);
-        Obj2.transform.localScale = Vector3.one;
-        MissionJiangeList.Add(Obj2);
-        Obj2.name = "Jiange_" + Id;
+        Obj.transform.localPosition = new Vector3(m_ControlMgr.m_DBMgr.m_MissionDB.MissionJiange[Id] + 80f, 0, 0);
+        Obj.transform.localScale = Vector3.one;
+        MissionJiangeList.Add(Obj);
+        Obj.name = "Jiange_" + Id;
     }
 }

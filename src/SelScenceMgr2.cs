@@ -100,8 +100,7 @@ public class SelScenceMgr2 : ViewBase, EventHandler
     private void InitScencePanel(int index)
     {
 
-        GameObject Obj = null ;
-        Obj = GameObject.Instantiate(MissionGroupPre) as GameObject ;
+        GameObject Obj = GameObject.Instantiate(MissionGroupPre) as GameObject ;
 
 
    
