@@ -113,7 +113,7 @@ public class SurfCashTurntable : ViewBase, AlertHandler,EventHandler
         for(int i=0;i<MultFather.Length;i++)
         {
             // All 20 slot children must exist under this path, or gameObject throws.
-            MultFather[i]=base.transform.FindChild("AllTurntable/FatherPanel/main/Turntable/TurntableFather/MultMain/"+i.ToString()).gameObject;
+            MultFather[i]=transform.FindChild("AllTurntable/FatherPanel/main/Turntable/TurntableFather/MultMain/"+i.ToString()).gameObject;
         }
 
         //如果是三个人一起转，转盘就会偏移一下
@@ -251,7 +251,7 @@ public class SurfCashTurntable : ViewBase, AlertHandler,EventHandler
     //停止转盘
     private void SpinEnd()
     {
-        StopDiamondStartEff();
+        StopWheelBgm();
         Tf.Play(false);
         // With a jackpot, the total appears only after the jackpot count; without one, it appears
         // after 2 seconds.
@@ -288,7 +288,7 @@ public class SurfCashTurntable : ViewBase, AlertHandler,EventHandler
         if(m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect!=0)
         {
             m_wheelSound=m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(WheelSound,false);
-            PlayDiamondStartEff();
+            PlayWheelBgm();
         }
              
     }
@@ -362,7 +362,7 @@ public class SurfCashTurntable : ViewBase, AlertHandler,EventHandler
  
     }
 
-    private void PlayDiamondStartEff()
+    private void PlayWheelBgm()
     {
         if(m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect!=0)
         {
@@ -370,7 +370,7 @@ public class SurfCashTurntable : ViewBase, AlertHandler,EventHandler
         }
     }
 
-    private void StopDiamondStartEff()
+    private void StopWheelBgm()
     {
         // m_Source is only assigned when effects are on, so the same check comes before it is
         // touched.
