@@ -44,7 +44,7 @@ public class RhinoThunderPlay_pre : ViewBase, EventHandler {
     private float MajorSpeed;
     private float GrandSpeed;
     //匀速动画时间
-    private float speed = 3f;
+    private float countTime = 3f;
 
      //展示切换图标的声音
 
@@ -73,12 +73,12 @@ public class RhinoThunderPlay_pre : ViewBase, EventHandler {
         MajorBonus = m_myMission.OnceMajor + m_myMission.OnceMajorBase * m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost;
         GrandBonus = m_myMission.OnceGrand + m_myMission.OnceGrandBase * m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost;
 
-        // Speed spreads the gap over `speed` seconds, so every tier reaches its target in about 3
-        // seconds whatever its size; e.g. a gap of 3000 counts at 1000 per second.
-        MiniSpeed = (MiniBonus - MiniBonusGo) / speed;
-        MinorSpeed = (MinorBonus - MinorBonusGo) / speed;
-        MajorSpeed = (MajorBonus - MajorBonusGo) / speed;
-        GrandSpeed = (GrandBonus - GrandBonusGo) / speed;
+        // Speed spreads the gap over `countTime` seconds, so every tier reaches its target in about
+        // 3 seconds whatever its size; e.g. a gap of 3000 counts at 1000 per second.
+        MiniSpeed = (MiniBonus - MiniBonusGo) / countTime;
+        MinorSpeed = (MinorBonus - MinorBonusGo) / countTime;
+        MajorSpeed = (MajorBonus - MajorBonusGo) / countTime;
+        GrandSpeed = (GrandBonus - GrandBonusGo) / countTime;
 
       
 
@@ -121,10 +121,10 @@ public class RhinoThunderPlay_pre : ViewBase, EventHandler {
             MajorBonus = m_myMission.OnceMajor + m_myMission.OnceMajorBase * m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost;
             GrandBonus = m_myMission.OnceGrand + m_myMission.OnceGrandBase * m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost;
 
-            MiniSpeed = (MiniBonus - MiniBonusGo) / speed;
-            MinorSpeed = (MinorBonus - MinorBonusGo) / speed;
-            MajorSpeed = (MajorBonus - MajorBonusGo) / speed;
-            GrandSpeed = (GrandBonus - GrandBonusGo) / speed;
+            MiniSpeed = (MiniBonus - MiniBonusGo) / countTime;
+            MinorSpeed = (MinorBonus - MinorBonusGo) / countTime;
+            MajorSpeed = (MajorBonus - MajorBonusGo) / countTime;
+            GrandSpeed = (GrandBonus - GrandBonusGo) / countTime;
 
             if (MiniSpeed <= 0)
             {
