@@ -127,7 +127,7 @@ public class DBManager : ViewBase
                 m_IfHideDelay = false;
                 m_HideDelayGo = 0.0f;
                 prog_LoadBG.SetActive(false);
-                SetLoadingPercentage2();
+                FinishLoading();
             }
         }
 
@@ -505,7 +505,7 @@ public class DBManager : ViewBase
     /// Final hide after the delay; also unloads the "icon" resources used by the mission icon and
     /// ends the change.
     /// </summary>
-    private void SetLoadingPercentage2()
+    private void FinishLoading()
     {
         LoadingValue.text = "0%";
         prog_Load.sliderValue = 0.0f;
